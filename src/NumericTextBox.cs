@@ -87,9 +87,7 @@ namespace NumericControl
             NumberFormatInfo ni = CultureInfo.CurrentCulture.NumberFormat;
             String negative = ni.NegativeSign;
             String strKey = e.KeyChar.ToString();
-            // Char.IsDigit also accepts non-ASCII Unicode digits, which Int32.TryParse may then
-            // reject.
-            if (Char.IsDigit(e.KeyChar))
+            if (e.KeyChar >= '0' && e.KeyChar <= '9')
             {
                 //エラーチェックは要らない
                 return;
