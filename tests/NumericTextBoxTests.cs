@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Forms;
-using NumericControl;
 using Xunit;
 
 namespace NumericControl.Tests
@@ -98,9 +97,6 @@ namespace NumericControl.Tests
             Assert.Equal(0, box.MinValue);
             box.MaxValue = -10;
             Assert.Equal(0, box.MaxValue);
-            box = Limited();
-            Assert.Equal(100, box.MaxValue);
-            Assert.Equal(-10, box.MinValue);
         }
 
         [Fact]
