@@ -102,9 +102,9 @@ namespace NumericControl
                     return;
                 }
             }
-            else if (e.KeyChar == 8)
+            else if (e.KeyChar == 8 || e.KeyChar == 1 || e.KeyChar == 3 || e.KeyChar == 22 || e.KeyChar == 24 || e.KeyChar == 26)
             {
-                //BackSpace
+                //BackSpace, Ctrl+A, C, V, X, Z
                 return;
             }
             else if (e.KeyChar == '\r')

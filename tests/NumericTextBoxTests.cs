@@ -39,6 +39,10 @@ namespace NumericControl.Tests
             Assert.False(box.Press('0'));
             Assert.False(box.Press('9'));
             Assert.False(box.Press('\b'));
+            foreach (char shortcut in "\u0001\u0003\u0016\u0018\u001A")
+            {
+                Assert.False(box.Press(shortcut));
+            }
             Assert.True(box.Press('a'));
             Assert.True(box.Press('\uFF15'));
             Assert.True(box.Press(minus));
